@@ -345,7 +345,7 @@ namespace Welririx.Billing
 
 			// Starts from the default int and is incremented before each use, so the first row
 			// gets default + 1.
-			int iDisplayOrder = Business.NullDefault.IntDefault;
+			int iDisplayOrder = NullDefault.IntDefault;
 
 			try
 			{

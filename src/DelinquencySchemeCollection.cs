@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using Mono.Data.Sqlite;
+using Welririx.Core;
+
+namespace Welririx.Billing
+{
+	/// <summary>
+	/// Delinquency schemes found by code (moniker Welririx.Billing.DelinquencySchemeCollection).
+	/// </summary>
+	public class DelinquencySchemeCollection : IDelinquencySchemeCollection
+	{
+		private readonly List<DelinquencyScheme> m_Items = new List<DelinquencyScheme>();
+
+		public int Count
+		{
+			get { return m_Items.Count; }
+		}
+
+		public DelinquencyScheme this[int index]
+		{
+			get { return m_Items[index]; }
+		}
+
+		/// <summary>
+		/// Loads the schemes whose code equals schemeCode, in key order. The "no scheme" record (key 1)
+		/// is never among them.
+		/// </summary>
+		public Result LoadDelinquencySchemes(string schemeCode)
+		{
+			Result res = Result.Success;
+			m_Items.Clear();
+			try
+			{
+				using (SqliteConnection connection = MoveOutSetupStore.Open())
+				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
+					"SELECT SchemeKey, Code, GroupCode, DelinquencySetupName FROM DelinquencyScheme "
+					+ "WHERE Code = @Code AND SchemeKey > 1 ORDER BY SchemeKey",
+					"@Code", schemeCode ?? ""))
+				using (SqliteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						DelinquencyScheme scheme = new DelinquencyScheme();
+						scheme.SchemeKey = Converter.CastToInt(reader["SchemeKey"]);
+						scheme.Code = Converter.CastToString(reader["Code"]);
+						scheme.Group.Code = Converter.CastToString(reader["GroupCode"]);
+						scheme.Group.DelinquencySetup.DelinquencySetupName = Converter.CastToString(reader["DelinquencySetupName"]);
+						m_Items.Add(scheme);
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
+					"Unable to load the delinquency schemes.", e);
+			}
+			return res;
+		}
+	}
+}
