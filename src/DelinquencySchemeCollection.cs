@@ -28,6 +28,20 @@ namespace Welririx.Billing
 		/// </summary>
 		public Result LoadDelinquencySchemes(string schemeCode)
 		{
+			return Load("WHERE Code = @Code AND SchemeKey > 1", "@Code", schemeCode ?? "");
+		}
+
+		/// <summary>
+		/// Loads every stored scheme but the "no scheme" record (key 1), in key order.
+		/// </summary>
+		public Result Load()
+		{
+			return Load("WHERE SchemeKey > 1");
+		}
+
+		/// <summary>Loads the schemes the condition selects ("@Name", value, ... parameters), in key order.</summary>
+		private Result Load(string condition, params object[] parameters)
+		{
 			Result res = Result.Success;
 			m_Items.Clear();
 			try
@@ -35,8 +49,7 @@ namespace Welririx.Billing
 				using (SqliteConnection connection = MoveOutSetupStore.Open())
 				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
 					"SELECT SchemeKey, Code, GroupCode, DelinquencySetupName FROM DelinquencyScheme "
-					+ "WHERE Code = @Code AND SchemeKey > 1 ORDER BY SchemeKey",
-					"@Code", schemeCode ?? ""))
+					+ condition + " ORDER BY SchemeKey", parameters))
 				using (SqliteDataReader reader = command.ExecuteReader())
 				{
 					while (reader.Read())

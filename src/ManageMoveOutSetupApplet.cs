@@ -650,6 +650,7 @@ namespace Welririx.Billing
 								res += copyObj.CancelLogType.CopyFrom(objMoveOutSetup.CancelLogType);
 								res += copyObj.CancelRequestResolution.CopyFrom(objMoveOutSetup.CancelRequestResolution);
 								res += copyObj.CancelConfirmationMessage.CopyFrom(objMoveOutSetup.CancelConfirmationMessage);
+								res += copyObj.DelinquencyScheme.CopyFrom(objMoveOutSetup.DelinquencyScheme);
 							}
 							else
 							{
@@ -720,6 +721,11 @@ namespace Welririx.Billing
 						if (objMoveOutSetup.DelinquencyScheme.Code.Trim().Length == 0)
 						{
 							objMoveOutSetup.DelinquencyScheme.SchemeKey = 1;
+						}
+
+						if (res.IsSuccess)
+						{
+							res += this.SetMoveOutHelpDisplayOrder(dsMoveOutSetup);
 						}
 
 						/// Update the MoveOutSetup

@@ -19,20 +19,20 @@ namespace Welririx.Billing
 		protected EditBox ebPromptQuestion;
 
 		/// <summary>
-		/// Follows the same "gd" plus line-name pattern, here for the ForwardingInformationHeading
+		/// Follows the same "gd" plus line-name pattern, here for the MOVEOUTFORWARD
 		/// line.
 		/// </summary>
-		protected Grid gdForwardingInformationHeading;
+		protected Grid gdMOVEOUTFORWARD;
 		/// <summary>
 		/// Column IDs use the working-table names plus the line name, as for the contact heading
 		/// grid.
 		/// </summary>
-		protected GridColumn gcMoveOutHelpIDForwardingInformationHeading;
-		protected GridColumn gcMoveOutHelpKeyForwardingInformationHeading;
-		protected GridColumn gcHelpLinkTextForwardingInformationHeading;
-		protected GridColumn gcKnowledgeBaseKeyForwardingInformationHeading;
-		protected GridColumn gcKnowledgeBaseDescriptionForwardingInformationHeading;
-		protected GridColumn gcDisplayOrderForwardingInformationHeading;
+		protected GridColumn gcMoveOutHelpIDMOVEOUTFORWARD;
+		protected GridColumn gcMoveOutHelpKeyMOVEOUTFORWARD;
+		protected GridColumn gcHelpLinkTextMOVEOUTFORWARD;
+		protected GridColumn gcKnowledgeBaseKeyMOVEOUTFORWARD;
+		protected GridColumn gcKnowledgeBaseDescriptionMOVEOUTFORWARD;
+		protected GridColumn gcDisplayOrderMOVEOUTFORWARD;
 
 		protected NavigationBar NavigationBar1;
 		protected Button BtnSave;

@@ -20,24 +20,24 @@ namespace Welririx.Billing
         protected GroupArea gaNewAccountServices;
         protected DropDownBox cboServices;
         protected Welririx.UI.Web.Controls.Label lblHelpLinks;
-        protected Grid gdProvidedServicesHeading;
-        protected GridColumn gcMoveOutHelpIDProvidedServicesHeading;
-        protected GridColumn gcMoveOutHelpKeyProvidedServicesHeading;
-        protected GridColumn gcHelpLinkTextProvidedServicesHeading;
-        protected GridColumn gcKnowledgeBaseKeyProvidedServicesHeading;
-        protected GridColumn gcKnowledgeBaseDescriptionProvidedServicesHeading;
-        protected GridColumn gcDisplayOrderProvidedServicesHeading;
+        protected Grid gdPROVIDEDSERVICES;
+        protected GridColumn gcMoveOutHelpIDPROVIDEDSERVICES;
+        protected GridColumn gcMoveOutHelpKeyPROVIDEDSERVICES;
+        protected GridColumn gcHelpLinkTextPROVIDEDSERVICES;
+        protected GridColumn gcKnowledgeBaseKeyPROVIDEDSERVICES;
+        protected GridColumn gcKnowledgeBaseDescriptionPROVIDEDSERVICES;
+        protected GridColumn gcDisplayOrderPROVIDEDSERVICES;
         protected GroupArea gaOptionalServicesHeading;
         /// <summary>
         /// This grid repeats the provided-services grid's six columns for optional services.
         /// </summary>
-        protected Grid gdOptionalServicesHeading;
-        protected GridColumn gcMoveOutHelpIDOptionalServicesHeading;
-        protected GridColumn gcMoveOutHelpKeyOptionalServicesHeading;
-        protected GridColumn gcHelpLinkTextOptionalServicesHeading;
-        protected GridColumn gcKnowledgeBaseKeyOptionalServicesHeading;
-        protected GridColumn gcKnowledgeBaseDescriptionOptionalServicesHeading;
-        protected GridColumn gcDisplayOrderOptionalServicesHeading;
+        protected Grid gdOPTIONALSERVICES;
+        protected GridColumn gcMoveOutHelpIDOPTIONALSERVICES;
+        protected GridColumn gcMoveOutHelpKeyOPTIONALSERVICES;
+        protected GridColumn gcHelpLinkTextOPTIONALSERVICES;
+        protected GridColumn gcKnowledgeBaseKeyOPTIONALSERVICES;
+        protected GridColumn gcKnowledgeBaseDescriptionOPTIONALSERVICES;
+        protected GridColumn gcDisplayOrderOPTIONALSERVICES;
         protected NavigationBar NavigationBar1;
         protected Welririx.UI.Web.Controls.Button BtnSave;
         protected Welririx.UI.Web.Controls.Button Button1;

@@ -75,10 +75,13 @@ namespace Welririx.Billing.Tests
 
 		public void Execute(string sql, params object[] args) { Scalar(sql, args); }
 
-		/// <summary>Empties the store but for its "none" rows (key 1).</summary>
+		/// <summary>Empties the store but for its "none" rows (key 1); the CRM's article table is made
+		/// here when the site has not used it yet.</summary>
 		public void Reset()
 		{
-			Execute("DELETE FROM MoveOutSetup; DELETE FROM MoveOutHelp; DELETE FROM MoveOutReadingRule WHERE MoveOutReadingRuleKey > 1;"
+			Execute("CREATE TABLE IF NOT EXISTS KnowledgeBase (KnowledgeBaseKey INTEGER PRIMARY KEY, Description TEXT NOT NULL);"
+				+ " INSERT OR IGNORE INTO KnowledgeBase (KnowledgeBaseKey, Description) VALUES (1, '');"
+				+ " DELETE FROM MoveOutSetup; DELETE FROM MoveOutHelp; DELETE FROM MoveOutReadingRule WHERE MoveOutReadingRuleKey > 1;"
 				+ " DELETE FROM DelinquencyScheme WHERE SchemeKey > 1; DELETE FROM KnowledgeBase WHERE KnowledgeBaseKey > 1;");
 		}
 

@@ -40,7 +40,7 @@ namespace Welririx.CRM
 			using (IDbConnection connection = KnowledgeBase.Open())
 			using (IDbCommand command = connection.CreateCommand())
 			{
-				command.CommandText = "SELECT KnowledgeBaseKey, Description FROM KnowledgeBase WHERE KnowledgeBaseKey > 1";
+				command.CommandText = "SELECT KnowledgeBaseKey, Description AS \"KnowledgeBase.Description\" FROM KnowledgeBase WHERE KnowledgeBaseKey > 1";
 				string[] words = Converter.CastToString(GetControlValue(SEARCH_EDITBOX)).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i < words.Length; i++)
 				{
@@ -69,6 +69,8 @@ namespace Welririx.CRM
 		protected override void OnInit(EventArgs e)
 		{
 			base.OnInit(e);
+			// Built in code (no .aspx file), so it names its own path for the applet's page check.
+			AppRelativeVirtualPath = "~/CRMKnowledgeBaseSearch.aspx";
 			Controls.Add(new LiteralControl("<!DOCTYPE html><html><head><title>Knowledge Base Search</title><link rel=\"stylesheet\" href=\"MoveOutSetup.css\" /></head><body>"));
 			HtmlForm form = new HtmlForm { ID = "form1" };
 			Controls.Add(form);

@@ -69,6 +69,9 @@ namespace Welririx.UI.Web.Controls
 		public Result AddData(DataTable data)
 		{
 			Data = data.DefaultView;
+			// The grid shows its rows in the order of a numeric sort column (the display order),
+			// whatever order the table holds them in.
+			if (SortColumn != null && data.Columns.Contains(SortColumn) && data.Columns[SortColumn].DataType != typeof(string) && string.IsNullOrEmpty(Data.Sort)) Data.Sort = SortColumn;
 			return Result.Success;
 		}
 
