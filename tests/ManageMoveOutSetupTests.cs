@@ -158,8 +158,8 @@ namespace Welririx.Billing.Tests
 		public void PromptHelpLinks_AddPickChangeDeleteMoveAndSave_OpeningAgainShowsExactlyThatInOrder()
 		{
 			m_Site.Reset();
-			int checklist = Article("Moving checklist");
-			int reading = Article("Final meter reading");
+			int checklist = m_Site.Article("Moving checklist");
+			int reading = m_Site.Article("Final meter reading");
 			m_Site.Execute("INSERT INTO MoveOutHelp (MoveOutLine, HelpLinkText, KnowledgeBaseKey, DisplayOrder) VALUES (@p0, 'Modify contact link', 1, 1)",
 				(int)MoveOutHelpLines.MODIFY_CONTACT);
 
@@ -184,13 +184,13 @@ namespace Welririx.Billing.Tests
 
 			// On the stored links: pick an article for one and change its text, delete the other,
 			// add a third and move it up.
-			string one = RowKey(b, DATE_GRID, "Date one");
+			string one = b.RowKey(DATE_GRID, "Date one");
 			b.Click("lookup|" + DATE_GRID + "|" + one + "|gcKnowledgeBaseDescriptionMODOUTDATEPROMPT");
 			b.Click("link|gdKnowledgeBase|" + reading + "|gcKnowledgeBaseDescription");
 			b.Click("update|" + DATE_GRID + "|" + one, DATE_GRID + "$" + one + "$gcHelpLinkTextMODOUTDATEPROMPT=Date one (changed)");
-			b.Click("delete|" + DATE_GRID + "|" + RowKey(b, DATE_GRID, "Date two"));
+			b.Click("delete|" + DATE_GRID + "|" + b.RowKey(DATE_GRID, "Date two"));
 			b.Click("add|" + DATE_GRID + "|_new_", NewText(DATE_GRID, "Date three"));
-			b.Click("up|" + DATE_GRID + "|" + RowKey(b, DATE_GRID, "Date three"));
+			b.Click("up|" + DATE_GRID + "|" + b.RowKey(DATE_GRID, "Date three"));
 			Assert.Equal(new[] { "Date three|", "Date one (changed)|Final meter reading" }, Rows(b, DATE_GRID));
 			b.Click("btn|btnSave");
 			Assert.True(b.Has(SAVED), "Save says the data was saved.");
@@ -211,7 +211,7 @@ namespace Welririx.Billing.Tests
 		public void KnowledgeBasePicker_ClosingLeavesTheRow_ASelectionWithoutAnArticleShowsTheError()
 		{
 			m_Site.Reset();
-			int checklist = Article("Moving checklist");
+			int checklist = m_Site.Article("Moving checklist");
 			Browser b = Open();
 			string lookup = "lookup|" + ADDRESS_GRID + "|_new_|gcKnowledgeBaseDescriptionMOVETOADDRESSPROMPT";
 
@@ -291,12 +291,6 @@ namespace Welririx.Billing.Tests
 			return b;
 		}
 
-		private int Article(string description)
-		{
-			m_Site.Execute("INSERT INTO KnowledgeBase (Description) VALUES (@p0)", description);
-			return Convert.ToInt32(m_Site.Scalar("SELECT MAX(KnowledgeBaseKey) FROM KnowledgeBase WHERE Description = @p0", description));
-		}
-
 		/// <summary>The line's stored links as "text:article:order" in display order, joined by "|".</summary>
 		private string Links(MoveOutHelpLines line)
 		{
@@ -308,14 +302,6 @@ namespace Welririx.Billing.Tests
 		private static string NewText(string grid, string text)
 		{
 			return grid + "$_new_$gcHelpLinkText" + grid.Substring(2) + "=" + text;
-		}
-
-		/// <summary>The row key of the help grid row whose link text is the text; null when there is none.</summary>
-		private static string RowKey(Browser b, string grid, string text)
-		{
-			Match m = Regex.Match(b.Html, "name=\"" + Regex.Escape(grid) + "\\$(\\d+)\\$gcHelpLinkText" + grid.Substring(2)
-				+ "\" value=\"" + Regex.Escape(HttpUtility.HtmlAttributeEncode(text)) + "\"");
-			return m.Success ? m.Groups[1].Value : null;
 		}
 
 		/// <summary>

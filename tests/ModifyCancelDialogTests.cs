@@ -28,11 +28,11 @@ namespace Welririx.Billing.Tests
 		public void ModifyContact_AddChangeDeleteSave_ReopeningShowsTheResultAndOtherLinesStayAsTheyWere()
 		{
 			m_Site.Reset();
-			int article = Article("Moving checklist");
-			Link(MoveOutHelpLines.MODIFY_CONTACT, "Old contact link", 1);
-			Link(MoveOutHelpLines.MODIFY_CONTACT, "Kept contact link", 2);
+			int article = m_Site.Article("Moving checklist");
+			m_Site.Link(MoveOutHelpLines.MODIFY_CONTACT, "Old contact link", 1);
+			m_Site.Link(MoveOutHelpLines.MODIFY_CONTACT, "Kept contact link", 2);
 			SeedOtherLines(MoveOutHelpLines.MODIFY_CONTACT);
-			string others = OtherLines(MoveOutHelpLines.MODIFY_CONTACT);
+			string others = m_Site.OtherLines(MoveOutHelpLines.MODIFY_CONTACT);
 			const string grid = "gdModifyContact";
 
 			Browser b = OpenDialog("tabPageModify", "gdDisplayModifySequence", "MoveOutSetupModifyContactConfiguration.aspx");
@@ -41,20 +41,20 @@ namespace Welririx.Billing.Tests
 
 			// Add two: the second with a knowledge-base article picked through the search.
 			b.Click("add|" + grid + "|_new_", grid + "$_new_$gcHelpLinkText=New link one");
-			Assert.NotNull(RowKey(b, grid, "New link one"));
+			Assert.NotNull(b.RowKey(grid, "New link one"));
 			b.Click("lookup|" + grid + "|_new_|gcKnowledgeBaseDescription", grid + "$_new_$gcHelpLinkText=New link two");
 			Assert.EndsWith(KNOWLEDGEBASE_PAGE, b.Url);
 			b.Click("link|gdKnowledgeBase|" + article + "|gcKnowledgeBaseDescription");
 			Assert.EndsWith("/MoveOutSetupModifyContactConfiguration.aspx", b.Url);
 			Assert.True(b.Has("Moving checklist"), "The picked article shows in the new row.");
 			b.Click("add|" + grid + "|_new_");
-			Assert.NotNull(RowKey(b, grid, "New link two"));
+			Assert.NotNull(b.RowKey(grid, "New link two"));
 
 			// Change one, delete one.
-			string kept = RowKey(b, grid, "Kept contact link");
+			string kept = b.RowKey(grid, "Kept contact link");
 			b.Click("update|" + grid + "|" + kept, grid + "$" + kept + "$gcHelpLinkText=Kept contact link (changed)");
-			Assert.NotNull(RowKey(b, grid, "Kept contact link (changed)"));
-			b.Click("delete|" + grid + "|" + RowKey(b, grid, "Old contact link"));
+			Assert.NotNull(b.RowKey(grid, "Kept contact link (changed)"));
+			b.Click("delete|" + grid + "|" + b.RowKey(grid, "Old contact link"));
 			Assert.False(b.Has("Old contact link"), "A deleted link leaves the grid.");
 
 			b.Click("btn|btnSave");
@@ -62,13 +62,13 @@ namespace Welririx.Billing.Tests
 			Assert.Equal("Kept contact link (changed):1|New link one:1|New link two:" + article, Links(MoveOutHelpLines.MODIFY_CONTACT));
 
 			Browser again = OpenDialog("tabPageModify", "gdDisplayModifySequence", "MoveOutSetupModifyContactConfiguration.aspx");
-			Assert.NotNull(RowKey(again, grid, "Kept contact link (changed)"));
-			Assert.NotNull(RowKey(again, grid, "New link one"));
-			Assert.NotNull(RowKey(again, grid, "New link two"));
+			Assert.NotNull(again.RowKey(grid, "Kept contact link (changed)"));
+			Assert.NotNull(again.RowKey(grid, "New link one"));
+			Assert.NotNull(again.RowKey(grid, "New link two"));
 			Assert.True(again.Has("Moving checklist"), "The stored article shows again.");
 			Assert.False(again.Has("Old contact link"), "The deleted link stays deleted.");
 
-			Assert.Equal(others, OtherLines(MoveOutHelpLines.MODIFY_CONTACT));
+			Assert.Equal(others, m_Site.OtherLines(MoveOutHelpLines.MODIFY_CONTACT));
 			Browser main = new Browser(m_Site).Open("/");
 			main.Click("tab|tabPageInitialize");
 			Assert.True(main.Has("Move out date link"), "The Initialize tab still shows its links.");
@@ -81,32 +81,32 @@ namespace Welririx.Billing.Tests
 		public void Dialog_SaveAndReopen_KeepsItsLinksAndLeavesOtherLines(string tab, string sections, string page, string grid, MoveOutHelpLines line)
 		{
 			m_Site.Reset();
-			Link(line, "Stored link", 1);
+			m_Site.Link(line, "Stored link", 1);
 			SeedOtherLines(line);
-			string others = OtherLines(line);
+			string others = m_Site.OtherLines(line);
 
 			Browser b = OpenDialog(tab, sections, page);
-			Assert.NotNull(RowKey(b, grid, "Stored link"));
+			Assert.NotNull(b.RowKey(grid, "Stored link"));
 			b.Click("add|" + grid + "|_new_", grid + "$_new_$gcHelpLinkText=Added link");
 			b.Click("btn|btnSave");
 			Assert.EndsWith(MAIN_PAGE, b.Url);
 			Assert.Equal("Stored link:1|Added link:1", Links(line));
 
 			Browser again = OpenDialog(tab, sections, page);
-			Assert.NotNull(RowKey(again, grid, "Stored link"));
-			Assert.NotNull(RowKey(again, grid, "Added link"));
-			Assert.Equal(others, OtherLines(line));
+			Assert.NotNull(again.RowKey(grid, "Stored link"));
+			Assert.NotNull(again.RowKey(grid, "Added link"));
+			Assert.Equal(others, m_Site.OtherLines(line));
 		}
 
 		[Fact]
 		public void CancelContact_Close_DiscardsTheChanges()
 		{
 			m_Site.Reset();
-			Link(MoveOutHelpLines.CANCELCONTACT, "Stored link", 1);
+			m_Site.Link(MoveOutHelpLines.CANCELCONTACT, "Stored link", 1);
 
 			Browser b = OpenDialog("tabPageCancel", "gdDisplayCancelSequence", "MoveOutSetupCancelContactConfiguration.aspx");
 			b.Click("add|gdCancelContact|_new_", "gdCancelContact$_new_$gcHelpLinkText=Not saved");
-			b.Click("delete|gdCancelContact|" + RowKey(b, "gdCancelContact", "Stored link"));
+			b.Click("delete|gdCancelContact|" + b.RowKey("gdCancelContact", "Stored link"));
 			b.Click("btn|btnClose");
 			Assert.EndsWith(MAIN_PAGE, b.Url);
 			Assert.Equal("Stored link:1", Links(MoveOutHelpLines.CANCELCONTACT));
@@ -131,33 +131,14 @@ namespace Welririx.Billing.Tests
 			throw new InvalidOperationException("No Configure link of " + sectionGrid + " opens " + page + ".");
 		}
 
-		/// <summary>The row key of the grid row whose link text is the text; null when there is none.</summary>
-		private static string RowKey(Browser b, string grid, string text)
-		{
-			Match m = Regex.Match(b.Html, "name=\"" + Regex.Escape(grid) + "\\$(\\d+)\\$gcHelpLinkText\" value=\"" + Regex.Escape(HttpUtility.HtmlAttributeEncode(text)) + "\"");
-			return m.Success ? m.Groups[1].Value : null;
-		}
-
-		private int Article(string description)
-		{
-			m_Site.Execute("INSERT INTO KnowledgeBase (Description) VALUES (@p0)", description);
-			return Convert.ToInt32(m_Site.Scalar("SELECT MAX(KnowledgeBaseKey) FROM KnowledgeBase WHERE Description = @p0", description));
-		}
-
-		private void Link(MoveOutHelpLines line, string text, int order, int article = 1)
-		{
-			m_Site.Execute("INSERT INTO MoveOutHelp (MoveOutLine, HelpLinkText, KnowledgeBaseKey, DisplayOrder) VALUES (@p0, @p1, @p2, @p3)",
-				(int)line, text, article, order);
-		}
-
 		/// <summary>One stored link on each of the other dialog lines and on the Initialize tab's move-out date line.</summary>
 		private void SeedOtherLines(MoveOutHelpLines except)
 		{
-			if (except != MoveOutHelpLines.MODIFY_CONTACT) Link(MoveOutHelpLines.MODIFY_CONTACT, "Modify contact link", 1);
-			if (except != MoveOutHelpLines.All) Link(MoveOutHelpLines.All, "Modify services link", 1);
-			if (except != MoveOutHelpLines.CANCELCONTACT) Link(MoveOutHelpLines.CANCELCONTACT, "Cancel contact link", 1);
-			if (except != MoveOutHelpLines.BILLINGCANCELSERVICES) Link(MoveOutHelpLines.BILLINGCANCELSERVICES, "Cancel services link", 1);
-			Link(MoveOutHelpLines.MODOUTDATEPROMPT, "Move out date link", 1, Article("Move out date article"));
+			if (except != MoveOutHelpLines.MODIFY_CONTACT) m_Site.Link(MoveOutHelpLines.MODIFY_CONTACT, "Modify contact link", 1);
+			if (except != MoveOutHelpLines.All) m_Site.Link(MoveOutHelpLines.All, "Modify services link", 1);
+			if (except != MoveOutHelpLines.CANCELCONTACT) m_Site.Link(MoveOutHelpLines.CANCELCONTACT, "Cancel contact link", 1);
+			if (except != MoveOutHelpLines.BILLINGCANCELSERVICES) m_Site.Link(MoveOutHelpLines.BILLINGCANCELSERVICES, "Cancel services link", 1);
+			m_Site.Link(MoveOutHelpLines.MODOUTDATEPROMPT, "Move out date link", 1, m_Site.Article("Move out date article"));
 		}
 
 		/// <summary>The line's stored links as "text:article" in display order, joined by "|".</summary>
@@ -167,11 +148,5 @@ namespace Welririx.Billing.Tests
 				+ "WHERE MoveOutLine = @p0 ORDER BY DisplayOrder, MoveOutHelpKey)", (int)line));
 		}
 
-		/// <summary>Every stored help row of the other lines, keys included.</summary>
-		private string OtherLines(MoveOutHelpLines line)
-		{
-			return Convert.ToString(m_Site.Scalar("SELECT group_concat(x, '|') FROM (SELECT MoveOutHelpKey || ',' || MoveOutLine || ',' || HelpLinkText || ',' || KnowledgeBaseKey || ',' || DisplayOrder AS x "
-				+ "FROM MoveOutHelp WHERE MoveOutLine <> @p0 ORDER BY MoveOutHelpKey)", (int)line));
-		}
 	}
 }

@@ -30,11 +30,11 @@ namespace Welririx.Billing.Tests
 		public void ForwardingContact_AddPickChangeReorderDeleteSave_ReopeningShowsThemAndTheMainPageKeepsItsTypedValue()
 		{
 			m_Site.Reset();
-			int article = Article("Forwarding your mail");
-			Link(MoveOutHelpLines.ForwardingContactHeading, "Old link", 1);
-			Link(MoveOutHelpLines.ForwardingContactHeading, "Kept link", 2);
-			Link(MoveOutHelpLines.ConfirmContactHeading, "Other line link", 1);
-			string others = OtherLines(MoveOutHelpLines.ForwardingContactHeading);
+			int article = m_Site.Article("Forwarding your mail");
+			m_Site.Link(MoveOutHelpLines.ForwardingContactHeading, "Old link", 1);
+			m_Site.Link(MoveOutHelpLines.ForwardingContactHeading, "Kept link", 2);
+			m_Site.Link(MoveOutHelpLines.ConfirmContactHeading, "Other line link", 1);
+			string others = m_Site.OtherLines(MoveOutHelpLines.ForwardingContactHeading);
 			const string line = "ForwardingContactHeading", grid = "gd" + line;
 
 			Browser b = OpenDialog(FORWARDING_CONTACT_PAGE, "ebMoveOutDatePrompt=When do you move out?");
@@ -48,14 +48,14 @@ namespace Welririx.Billing.Tests
 			Assert.EndsWith("/" + FORWARDING_CONTACT_PAGE, b.Url);
 			Assert.True(b.Has("Forwarding your mail"), "The picked article shows in the new row.");
 			b.Click("add|" + grid + "|_new_");
-			string added = RowKey(b, line, "New link");
+			string added = b.RowKey("gd" + line, "New link");
 			Assert.NotNull(added);
 
 			// Change one, move the new one up, delete one: the grid keeps the order it was given.
-			string kept = RowKey(b, line, "Kept link");
+			string kept = b.RowKey("gd" + line, "Kept link");
 			b.Click("update|" + grid + "|" + kept, grid + "$" + kept + "$gcHelpLinkText" + line + "=Kept link (changed)");
 			b.Click("up|" + grid + "|" + added);
-			b.Click("delete|" + grid + "|" + RowKey(b, line, "Old link"));
+			b.Click("delete|" + grid + "|" + b.RowKey("gd" + line, "Old link"));
 			Assert.False(b.Has("Old link"), "A deleted link leaves the grid.");
 			Assert.True(b.Html.IndexOf("New link") < b.Html.IndexOf("Kept link (changed)"), "The moved link stays above.");
 
@@ -63,10 +63,10 @@ namespace Welririx.Billing.Tests
 			Assert.EndsWith(MAIN_PAGE, b.Url);
 			Assert.Equal("When do you move out?", b.Value("ebMoveOutDatePrompt"));
 			Assert.Equal("New link:" + article + "|Kept link (changed):1", Links(MoveOutHelpLines.ForwardingContactHeading));
-			Assert.Equal(others, OtherLines(MoveOutHelpLines.ForwardingContactHeading));
+			Assert.Equal(others, m_Site.OtherLines(MoveOutHelpLines.ForwardingContactHeading));
 
 			b = OpenDialog(FORWARDING_CONTACT_PAGE);
-			Assert.NotNull(RowKey(b, line, "New link"));
+			Assert.NotNull(b.RowKey("gd" + line, "New link"));
 			Assert.True(b.Html.IndexOf("New link") < b.Html.IndexOf("Kept link (changed)"), "The stored order shows.");
 			Assert.True(b.Has("Forwarding your mail"), "The stored article shows.");
 			Assert.False(b.Has("Old link"), "The deleted link stays deleted.");
@@ -76,19 +76,19 @@ namespace Welririx.Billing.Tests
 		public void ForwardingContact_Close_DiscardsTheChanges()
 		{
 			m_Site.Reset();
-			Link(MoveOutHelpLines.ForwardingContactHeading, "Stored link", 1);
+			m_Site.Link(MoveOutHelpLines.ForwardingContactHeading, "Stored link", 1);
 			const string line = "ForwardingContactHeading", grid = "gd" + line;
 
 			Browser b = OpenDialog(FORWARDING_CONTACT_PAGE, "ebMoveOutDatePrompt=Typed, not saved");
 			b.Click("add|" + grid + "|_new_", grid + "$_new_$gcHelpLinkText" + line + "=Not saved");
-			b.Click("delete|" + grid + "|" + RowKey(b, line, "Stored link"));
+			b.Click("delete|" + grid + "|" + b.RowKey("gd" + line, "Stored link"));
 			b.Click("btn|BtnClose");
 			Assert.EndsWith(MAIN_PAGE, b.Url);
 			Assert.Equal("Typed, not saved", b.Value("ebMoveOutDatePrompt"));
 			Assert.Equal("Stored link:1", Links(MoveOutHelpLines.ForwardingContactHeading));
 
 			b = OpenDialog(FORWARDING_CONTACT_PAGE);
-			Assert.NotNull(RowKey(b, line, "Stored link"));
+			Assert.NotNull(b.RowKey("gd" + line, "Stored link"));
 			Assert.False(b.Has("Not saved"), "Closed edits are gone.");
 		}
 
@@ -102,16 +102,16 @@ namespace Welririx.Billing.Tests
 		public void Dialog_SaveAndReopen_KeepsTheLinksOfItsLines(string page, string shows, params MoveOutHelpLines[] lines)
 		{
 			m_Site.Reset();
-			foreach (MoveOutHelpLines line in lines) Link(line, "Stored " + line, 1);
-			Link(MoveOutHelpLines.ForwardingContactHeading, "Other line link", 1);
-			string others = OtherLines(lines);
+			foreach (MoveOutHelpLines line in lines) m_Site.Link(line, "Stored " + line, 1);
+			m_Site.Link(MoveOutHelpLines.ForwardingContactHeading, "Other line link", 1);
+			string others = m_Site.OtherLines(lines);
 
 			Browser b = OpenDialog(page);
 			Assert.True(b.Has(shows), "The dialog shows " + shows + ".");
 			Assert.False(b.Has("Other line link"), "The dialog lists only its own lines.");
 			foreach (MoveOutHelpLines line in lines)
 			{
-				Assert.NotNull(RowKey(b, line.ToString(), "Stored " + line));
+				Assert.NotNull(b.RowKey("gd" + line.ToString(), "Stored " + line));
 				b.Click("add|gd" + line + "|_new_", "gd" + line + "$_new_$gcHelpLinkText" + line + "=Added " + line);
 			}
 			b.Click("btn|BtnSave");
@@ -120,12 +120,12 @@ namespace Welririx.Billing.Tests
 			{
 				Assert.Equal("Stored " + line + ":1|Added " + line + ":1", Links(line));
 			}
-			Assert.Equal(others, OtherLines(lines));
+			Assert.Equal(others, m_Site.OtherLines(lines));
 
 			b = OpenDialog(page);
 			foreach (MoveOutHelpLines line in lines)
 			{
-				Assert.NotNull(RowKey(b, line.ToString(), "Added " + line));
+				Assert.NotNull(b.RowKey("gd" + line.ToString(), "Added " + line));
 			}
 		}
 
@@ -149,25 +149,6 @@ namespace Welririx.Billing.Tests
 			throw new InvalidOperationException("No Configure link of gdDisplaySequence opens " + page + ".");
 		}
 
-		/// <summary>The row key of the line's grid row whose link text is the text; null when there is none.</summary>
-		private static string RowKey(Browser b, string line, string text)
-		{
-			Match m = Regex.Match(b.Html, "name=\"gd" + line + "\\$(\\d+)\\$gcHelpLinkText" + line + "\" value=\"" + Regex.Escape(HttpUtility.HtmlAttributeEncode(text)) + "\"");
-			return m.Success ? m.Groups[1].Value : null;
-		}
-
-		private int Article(string description)
-		{
-			m_Site.Execute("INSERT INTO KnowledgeBase (Description) VALUES (@p0)", description);
-			return Convert.ToInt32(m_Site.Scalar("SELECT MAX(KnowledgeBaseKey) FROM KnowledgeBase WHERE Description = @p0", description));
-		}
-
-		private void Link(MoveOutHelpLines line, string text, int order)
-		{
-			m_Site.Execute("INSERT INTO MoveOutHelp (MoveOutLine, HelpLinkText, KnowledgeBaseKey, DisplayOrder) VALUES (@p0, @p1, 1, @p2)",
-				(int)line, text, order);
-		}
-
 		/// <summary>The line's stored links as "text:article" in display order, joined by "|".</summary>
 		private string Links(MoveOutHelpLines line)
 		{
@@ -175,11 +156,5 @@ namespace Welririx.Billing.Tests
 				+ "WHERE MoveOutLine = @p0 ORDER BY DisplayOrder, MoveOutHelpKey)", (int)line));
 		}
 
-		/// <summary>Every stored help row of the other lines, keys included.</summary>
-		private string OtherLines(params MoveOutHelpLines[] lines)
-		{
-			return Convert.ToString(m_Site.Scalar("SELECT group_concat(x, '|') FROM (SELECT MoveOutHelpKey || ',' || MoveOutLine || ',' || HelpLinkText || ',' || KnowledgeBaseKey || ',' || DisplayOrder AS x "
-				+ "FROM MoveOutHelp WHERE MoveOutLine NOT IN (" + string.Join(",", lines.Select(l => (int)l)) + ") ORDER BY MoveOutHelpKey)"));
-		}
 	}
 }

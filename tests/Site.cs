@@ -75,6 +75,27 @@ namespace Welririx.Billing.Tests
 
 		public void Execute(string sql, params object[] args) { Scalar(sql, args); }
 
+		/// <summary>Stores a knowledge-base article and gives its key.</summary>
+		public int Article(string description)
+		{
+			Execute("INSERT INTO KnowledgeBase (Description) VALUES (@p0)", description);
+			return Convert.ToInt32(Scalar("SELECT MAX(KnowledgeBaseKey) FROM KnowledgeBase WHERE Description = @p0", description));
+		}
+
+		/// <summary>Stores a help link of the line.</summary>
+		public void Link(MoveOutHelpLines line, string text, int order, int article = 1)
+		{
+			Execute("INSERT INTO MoveOutHelp (MoveOutLine, HelpLinkText, KnowledgeBaseKey, DisplayOrder) VALUES (@p0, @p1, @p2, @p3)",
+				(int)line, text, article, order);
+		}
+
+		/// <summary>Every stored help row not of the lines, keys included.</summary>
+		public string OtherLines(params MoveOutHelpLines[] lines)
+		{
+			return Convert.ToString(Scalar("SELECT group_concat(x, '|') FROM (SELECT MoveOutHelpKey || ',' || MoveOutLine || ',' || HelpLinkText || ',' || KnowledgeBaseKey || ',' || DisplayOrder AS x "
+				+ "FROM MoveOutHelp WHERE MoveOutLine NOT IN (" + string.Join(",", lines.Select(l => (int)l)) + ") ORDER BY MoveOutHelpKey)"));
+		}
+
 		/// <summary>Empties the store but for its "none" rows (key 1); the CRM's article table is made
 		/// here when the site has not used it yet.</summary>
 		public void Reset()
@@ -134,6 +155,13 @@ namespace Welririx.Billing.Tests
 		}
 
 		public bool Has(string text) { return Html.Contains(text); }
+
+		/// <summary>The key of the help grid's row whose link text is the text; null when there is none.</summary>
+		public string RowKey(string grid, string text)
+		{
+			Match m = Regex.Match(Html, "name=\"" + Regex.Escape(grid) + "\\$(\\d+)\\$gcHelpLinkText\\w*\" value=\"" + Regex.Escape(HttpUtility.HtmlAttributeEncode(text)) + "\"");
+			return m.Success ? m.Groups[1].Value : null;
+		}
 
 		private Browser Show(HttpResponseMessage response)
 		{
