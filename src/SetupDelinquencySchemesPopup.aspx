@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Welririx.Billing.SetupDelinquencySchemesPopup" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Welririx.UI.Web.Controls.Page" %>
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">

@@ -63,12 +63,6 @@ namespace Welririx.Billing
 			ClearStateValue(CURRENTSCHEME_STATE);
 		}
 
-		/// <summary>Opens the popup with no current scheme.</summary>
-		public override Result InitView()
-		{
-			return InitView(NullDefault.StringDefault, NullDefault.StringDefault, NullDefault.StringDefault);
-		}
-
 		/// <summary>
 		/// Opens the popup as a modal window. The current scheme (setup name, group code, scheme code)
 		/// is kept for InitialLoad, which shows it above the list.
