@@ -17,7 +17,7 @@ namespace Welririx.UI.Web.Controls
 {
 	public class GridState
 	{
-		public const string EditorRecord = "_EDITOR_RECORD_";
+		private const string EditorRecord = "_EDITOR_RECORD_";
 		internal const string NewRow = "_new_";
 
 		public class GridCell { public object Value { get; set; } }

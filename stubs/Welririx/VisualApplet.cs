@@ -149,7 +149,7 @@ namespace Welririx.UI.Web
 
 		protected Result CallChildApplet(string moniker, EventDelegate onClose, params object[] args)
 		{
-			return Session.OpenChild(this, moniker, onClose, args);
+			return Session.Open(this, moniker, onClose, args);
 		}
 
 		protected bool ValidatePageControls()
@@ -240,12 +240,7 @@ namespace Welririx.UI.Web
 			return Open(null, moniker, null, null);
 		}
 
-		internal Result OpenChild(VisualApplet parent, string moniker, EventDelegate onClose, object[] args)
-		{
-			return Open(parent, moniker, onClose, args);
-		}
-
-		private Result Open(VisualApplet parent, string moniker, EventDelegate onClose, object[] args)
+		internal Result Open(VisualApplet parent, string moniker, EventDelegate onClose, object[] args)
 		{
 			VisualApplet applet = ServerApplication.NewComponent(moniker, null) as VisualApplet;
 			if (applet == null)
