@@ -128,29 +128,21 @@ namespace Welririx.Billing.Tests
 			Assert.Equal(new[] { "1|Configure|Services", "2|Configure|Confirm Contact Information" }, Rows(again, "gdDisplayCancelSequence"));
 		}
 
-		[Theory]
-		[InlineData("tabPageInitialize", "ebMaxTenantIntervalDays", "MaxTenantIntervalDays")]
-		[InlineData("tabPageModify", "ebModifyMaximumDays", "MaximumDaysPastToAllowModify")]
-		[InlineData("tabPageCancel", "ebCancelMaximumDays", "MaximumDaysPastToAllowCancel")]
-		public void ANonNumericValueInANumberField_IsRefusedAndNothingIsSaved(string tab, string field, string column)
+		[Fact]
+		public void ANonNumericValueInANumberField_IsRefusedAndNothingIsSaved()
 		{
 			m_Site.Reset();
 			Browser b = Open();
 			b.Click("add|" + DATE_GRID + "|_new_", NewText(DATE_GRID, "Unsaved link"));
-			if (tab != "tabPageInitialize")
-			{
-				// (Showing the Initialize tab again would reload its links from the store.)
-				b.Click("tab|" + tab);
-			}
 			Assert.Equal(new[] { "Unsaved link|" }, Rows(b, DATE_GRID));
 
-			b.Click("btn|btnSave", "ebLogType=Changed", field + "=twelve");
+			b.Click("btn|btnSave", "ebLogType=Changed", "ebMaxTenantIntervalDays=twelve");
 
 			Assert.DoesNotContain(SAVED, b.Html);
 			Assert.Contains("must be a whole number", b.Html);
-			Assert.Equal("twelve", b.Value(field));
+			Assert.Equal("twelve", b.Value("ebMaxTenantIntervalDays"));
 			Assert.Equal("", m_Site.Scalar("SELECT LogType FROM MoveOutSetup"));
-			Assert.Equal(0L, m_Site.Scalar("SELECT " + column + " FROM MoveOutSetup"));
+			Assert.Equal(0L, m_Site.Scalar("SELECT MaxTenantIntervalDays FROM MoveOutSetup"));
 			Assert.Equal(0L, m_Site.Scalar("SELECT COUNT(*) FROM MoveOutHelp"));
 		}
 

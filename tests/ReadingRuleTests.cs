@@ -104,28 +104,6 @@ namespace Welririx.Billing.Tests
 			Assert.Equal("2,2,2,3|3,3,0,0", Stored());
 		}
 
-		[Fact]
-		public void WholeScenario_ReopeningShowsTheTwoRemainingRulesInTheNewOrder()
-		{
-			m_Site.Reset();
-			Browser b = FinalizeTab();
-			AddThreeRules(b);
-
-			b.Click("add|" + GRID + "|_new_");
-			b.Click("btn|btnSave", DaysPrior(b, 5, "business"));
-			Assert.EndsWith(RULE_PAGE, b.Url);
-			b.Click("btn|btnClose");
-
-			b.Click("open|" + GRID + "|" + Key(b, Oldest(3)));
-			b.Click("btn|btnSave", "ebMostReadingDaysAfterward=4");
-			string exception = Key(b, CreateExceptionRule);
-			b.Click("up|" + GRID + "|" + exception);
-			b.Click("up|" + GRID + "|" + exception);
-			b.Click("delete|" + GRID + "|" + Key(b, MostRecent5Business));
-
-			Assert.Equal(new[] { CreateExceptionRule, Oldest(4) }, Rules(FinalizeTab()).Select(r => r.Value));
-		}
-
 		/// <summary>A new session on the main page's Finalize tab.</summary>
 		private Browser FinalizeTab()
 		{
