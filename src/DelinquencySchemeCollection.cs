@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Mono.Data.Sqlite;
+using System.Data;
 using Welririx.Core;
 
 namespace Welririx.Billing
@@ -42,33 +42,18 @@ namespace Welririx.Billing
 		/// <summary>Loads the schemes the condition selects ("@Name", value, ... parameters), in key order.</summary>
 		private Result Load(string condition, params object[] parameters)
 		{
-			Result res = Result.Success;
-			m_Items.Clear();
-			try
-			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
-					"SELECT SchemeKey, Code, GroupCode, DelinquencySetupName FROM DelinquencyScheme "
-					+ condition + " ORDER BY SchemeKey", parameters))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						DelinquencyScheme scheme = new DelinquencyScheme();
-						scheme.SchemeKey = Converter.CastToInt(reader["SchemeKey"]);
-						scheme.Code = Converter.CastToString(reader["Code"]);
-						scheme.Group.Code = Converter.CastToString(reader["GroupCode"]);
-						scheme.Group.DelinquencySetup.DelinquencySetupName = Converter.CastToString(reader["DelinquencySetupName"]);
-						m_Items.Add(scheme);
-					}
-				}
-			}
-			catch (Exception e)
-			{
-				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
-					"Unable to load the delinquency schemes.", e);
-			}
-			return res;
+			return MoveOutSetupStore.Load(m_Items, Read, this, "Unable to load the delinquency schemes.",
+				"SELECT SchemeKey, Code, GroupCode, DelinquencySetupName FROM DelinquencyScheme " + condition + " ORDER BY SchemeKey", parameters);
+		}
+
+		private static DelinquencyScheme Read(IDataRecord record)
+		{
+			DelinquencyScheme scheme = new DelinquencyScheme();
+			scheme.SchemeKey = Converter.CastToInt(record["SchemeKey"]);
+			scheme.Code = Converter.CastToString(record["Code"]);
+			scheme.Group.Code = Converter.CastToString(record["GroupCode"]);
+			scheme.Group.DelinquencySetup.DelinquencySetupName = Converter.CastToString(record["DelinquencySetupName"]);
+			return scheme;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Mono.Data.Sqlite;
+using System.Data;
 using Welririx.Core;
 
 namespace Welririx.Billing
@@ -34,27 +34,11 @@ namespace Welririx.Billing
 		/// <summary>Loads the rows of the query, then each row's knowledge-base article.</summary>
 		private Result Load(string sql, params object[] parameters)
 		{
-			Result res = Result.Success;
-			m_Items.Clear();
+			Result res = MoveOutSetupStore.Load(m_Items, Read, this, "Unable to load the move out help.", sql, parameters);
+			// The articles are read after the help rows are closed; the article component opens its
+			// own connection.
 			try
 			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null, sql, parameters))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						MoveOutHelp help = new MoveOutHelp();
-						help.MoveOutHelpKey = Converter.CastToInt(reader["MoveOutHelpKey"]);
-						help.MoveOutLine = (MoveOutHelpLines)Converter.CastToInt(reader["MoveOutLine"]);
-						help.HelpLinkText = Converter.CastToString(reader["HelpLinkText"]);
-						help.KnowledgeBase.KnowledgeBaseKey = Converter.CastToInt(reader["KnowledgeBaseKey"]);
-						help.DisplayOrder = Converter.CastToInt(reader["DisplayOrder"]);
-						m_Items.Add(help);
-					}
-				}
-				// The articles are read after the help rows are closed; the article component opens its
-				// own connection.
 				foreach (MoveOutHelp help in m_Items)
 				{
 					Result kb = help.KnowledgeBase.LoadByKey();
@@ -70,6 +54,17 @@ namespace Welririx.Billing
 					"Unable to load the move out help.", e);
 			}
 			return res;
+		}
+
+		private static MoveOutHelp Read(IDataRecord record)
+		{
+			MoveOutHelp help = new MoveOutHelp();
+			help.MoveOutHelpKey = Converter.CastToInt(record["MoveOutHelpKey"]);
+			help.MoveOutLine = (MoveOutHelpLines)Converter.CastToInt(record["MoveOutLine"]);
+			help.HelpLinkText = Converter.CastToString(record["HelpLinkText"]);
+			help.KnowledgeBase.KnowledgeBaseKey = Converter.CastToInt(record["KnowledgeBaseKey"]);
+			help.DisplayOrder = Converter.CastToInt(record["DisplayOrder"]);
+			return help;
 		}
 
 		public IEnumerator GetEnumerator()

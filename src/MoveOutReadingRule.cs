@@ -79,27 +79,12 @@ namespace Welririx.Billing
 			{
 				return res;
 			}
-			try
+			List<object> found = new List<object>();
+			res += MoveOutSetupStore.Load(found, record => { Read(record); return this; }, this, "Unable to load the move out reading rule.",
+				SELECTRule + " WHERE MoveOutReadingRuleKey = @MoveOutReadingRuleKey", "@MoveOutReadingRuleKey", key);
+			if (res.IsSuccess && found.Count == 0)
 			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
-					SELECTRule + " WHERE MoveOutReadingRuleKey = @MoveOutReadingRuleKey", "@MoveOutReadingRuleKey", key))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					if (reader.Read())
-					{
-						Read(reader);
-					}
-					else
-					{
-						res += Result.NoDataFound;
-					}
-				}
-			}
-			catch (Exception e)
-			{
-				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
-					"Unable to load the move out reading rule.", e);
+				res += Result.NoDataFound;
 			}
 			return res;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Mono.Data.Sqlite;
 using Welririx.Core;
 
 namespace Welririx.Billing
@@ -34,29 +33,9 @@ namespace Welririx.Billing
 		/// <summary>Loads every rule, sorted by the SetOrderBy column (the key by default).</summary>
 		public Result Load()
 		{
-			Result res = Result.Success;
-			m_Items.Clear();
-			try
-			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
-					MoveOutReadingRule.SELECTRule + " WHERE MoveOutReadingRuleKey > 1 ORDER BY " + m_OrderBy + ", MoveOutReadingRuleKey"))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						MoveOutReadingRule rule = new MoveOutReadingRule();
-						rule.Read(reader);
-						m_Items.Add(rule);
-					}
-				}
-			}
-			catch (Exception e)
-			{
-				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
-					"Unable to load the move out reading rules.", e);
-			}
-			return res;
+			return MoveOutSetupStore.Load(m_Items, record => { MoveOutReadingRule rule = new MoveOutReadingRule(); rule.Read(record); return rule; },
+				this, "Unable to load the move out reading rules.",
+				MoveOutReadingRule.SELECTRule + " WHERE MoveOutReadingRuleKey > 1 ORDER BY " + m_OrderBy + ", MoveOutReadingRuleKey");
 		}
 
 		public IEnumerator GetEnumerator()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Mono.Data.Sqlite;
@@ -230,27 +231,12 @@ namespace Welririx.Billing
 		public Result LoadByKey()
 		{
 			Result res = Result.Success;
-			try
+			List<object> found = new List<object>();
+			res += MoveOutSetupStore.Load(found, record => { Read(record); return this; }, this, "Unable to load the move out setup.",
+				SELECTSetup + " WHERE s.MoveOutSetupKey = @MoveOutSetupKey", "@MoveOutSetupKey", MoveOutSetupKey);
+			if (res.IsSuccess && found.Count == 0)
 			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
-					SELECTSetup + " WHERE s.MoveOutSetupKey = @MoveOutSetupKey", "@MoveOutSetupKey", MoveOutSetupKey))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					if (reader.Read())
-					{
-						Read(reader);
-					}
-					else
-					{
-						res += Result.NoDataFound;
-					}
-				}
-			}
-			catch (Exception e)
-			{
-				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
-					"Unable to load the move out setup.", e);
+				res += Result.NoDataFound;
 			}
 			return res;
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mono.Data.Sqlite;
 using Welririx.Core;
 
 namespace Welririx.Billing
@@ -25,29 +24,8 @@ namespace Welririx.Billing
 		/// <summary>Loads every setup record with its scheme.</summary>
 		public Result Load()
 		{
-			Result res = Result.Success;
-			m_Items.Clear();
-			try
-			{
-				using (SqliteConnection connection = MoveOutSetupStore.Open())
-				using (SqliteCommand command = MoveOutSetupStore.Command(connection, null,
-					MoveOutSetup.SELECTSetup + " ORDER BY s.MoveOutSetupKey"))
-				using (SqliteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						MoveOutSetup setup = new MoveOutSetup();
-						setup.Read(reader);
-						m_Items.Add(setup);
-					}
-				}
-			}
-			catch (Exception e)
-			{
-				res += new Result(this, MoveOutSetupStore.FAILEDStore, ResultSeverity.Error,
-					"Unable to load the move out setups.", e);
-			}
-			return res;
+			return MoveOutSetupStore.Load(m_Items, record => { MoveOutSetup setup = new MoveOutSetup(); setup.Read(record); return setup; },
+				this, "Unable to load the move out setups.", MoveOutSetup.SELECTSetup + " ORDER BY s.MoveOutSetupKey");
 		}
 	}
 }

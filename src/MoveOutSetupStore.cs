@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using Mono.Data.Sqlite;
+using Welririx.Core;
 
 namespace Welririx.Billing
 {
@@ -58,6 +60,33 @@ namespace Welririx.Billing
 				command.Parameters.Add(new SqliteParameter((string)parameters[i], parameters[i + 1]));
 			}
 			return command;
+		}
+
+		/// <summary>
+		/// Reads the rows of the query into items (cleared first), one item a row made by read. A
+		/// failure becomes an error Result of source with the failure text.
+		/// </summary>
+		internal static Result Load<T>(List<T> items, Func<IDataRecord, T> read, object source, string failure, string sql, params object[] parameters)
+		{
+			Result res = Result.Success;
+			items.Clear();
+			try
+			{
+				using (SqliteConnection connection = Open())
+				using (SqliteCommand command = Command(connection, null, sql, parameters))
+				using (SqliteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						items.Add(read(reader));
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				res += new Result(source, FAILEDStore, ResultSeverity.Error, failure, e);
+			}
+			return res;
 		}
 
 		/// <summary>The key of the row the connection inserted last.</summary>
