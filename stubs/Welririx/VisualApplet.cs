@@ -291,7 +291,7 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>Runs the first show of the applet's page.</summary>
-		public Result Load(VisualApplet applet)
+		internal Result Load(VisualApplet applet)
 		{
 			applet.Loaded = true;
 			Result res = applet.InitialLoad();
@@ -300,7 +300,7 @@ namespace Welririx.UI.Web
 		}
 
 		/// <summary>Calls the applet's method of that name; a params object[] method gets args.</summary>
-		public Result Raise(VisualApplet applet, string action, string sourceId, params object[] args)
+		internal Result Raise(VisualApplet applet, string action, string sourceId, params object[] args)
 		{
 			MethodInfo method = applet.GetType().GetMethod(action, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy, null, Type.EmptyTypes, null)
 				?? applet.GetType().GetMethod(action, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(object[]) }, null);
